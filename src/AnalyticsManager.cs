@@ -1,0 +1,6 @@
+/// <summary>
+/// Plain class with no members.
+/// </summary>
+public class AnalyticsManager
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to BaseTenjin.
+/// </summary>
+public class AndroidTenjin : BaseTenjin
+{
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty MonoBehaviour placeholder.
+/// </summary>
+public class AnimationHelperNextSkinBar : MonoBehaviour
+{
+}

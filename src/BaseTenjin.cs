@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+/// <summary>
+/// Empty component. It adds no behaviour beyond MonoBehaviour.
+/// </summary>
+public class BaseTenjin : MonoBehaviour
+{
+}

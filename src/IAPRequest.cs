@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Type for IAP requests; the class declares no members.
+/// </summary>
+public class IAPRequest {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Subclass of BaseTenjin that adds no members.
+/// </summary>
+public class IosTenjin : BaseTenjin {
+	
+}

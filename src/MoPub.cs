@@ -1,0 +1,7 @@
+/// <summary>
+/// Derives from MoPubAndroid and adds no members.
+/// </summary>
+public class MoPub : MoPubAndroid
+{
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Android branch of MoPubBase; declares no members.
+/// </summary>
+public class MoPubAndroid : MoPubBase
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Android banner type with no members.
+/// </summary>
+public class MoPubAndroidBanner
+{
+}

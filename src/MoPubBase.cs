@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Shared base of the platform MoPub classes.
+/// </summary>
+public class MoPubBase
+{
+}

@@ -1,0 +1,12 @@
+using System.Timers;
+
+/// <summary>
+/// Has only a parameterless constructor with no body.
+/// </summary>
+public class MoPubBinding
+{
+	public MoPubBinding()
+	{
+
+	}
+}

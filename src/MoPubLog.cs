@@ -1,0 +1,10 @@
+using System.Xml.Schema;
+using UnityEngine;
+
+/// <summary>
+/// Log type that declares no members.
+/// </summary>
+public class MoPubLog
+{
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Component that declares no members.
+/// </summary>
+public class MoPubManager : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Component that declares no members.
+/// </summary>
+public class MoPubNativeAdsToggler : MonoBehaviour
+{
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.Networking;
+
+/// <summary>
+/// Component that declares no members.
+/// </summary>
+public class NativeAdClickHandler : MonoBehaviour {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine.Purchasing;
+
+/// <summary>
+/// Has no members.
+/// </summary>
+public class PackageConfig
+{
+}
