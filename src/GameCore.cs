@@ -233,7 +233,7 @@ public class GameCore : MonoBehaviour
         gameInput.ConnectController();
         gameData.BallSpawner.StartBallSpawning();
         gameCamera.StartMoveAfterBoy();
-
+        gameData.PowerUpsManager.CheckForStartPowerUp();
 
 
 
@@ -568,6 +568,7 @@ public class GameCore : MonoBehaviour
         gameCamera.MainRotation();
         gameData.BoyIsPlaying = true;
         gameData.BallSpawner.StartBallSpawning();
+        gameData.PowerUpsManager.CheckForNextStagePowerUp();
 
         gameData.CurrentLevel.RemoveBridge();
     }
@@ -829,6 +830,7 @@ public class GameCore : MonoBehaviour
         // Targets are marked ready right away on revive instead of waiting for TargetsOnPosition.
         gameData.TargetsReadyToShot = true;
         gameData.BallSpawner.StartBallSpawning();
+        gameData.PowerUpsManager.PowerUpAfterDeath();
         gameUI.ShowInGameUI();
 
     }

@@ -14,7 +14,7 @@ public class GameData : MonoBehaviour
 
     [SerializeField] private int easyLevelCap = 5;
     [SerializeField] private int easyLevelCap2Stages = 3;
-    [SerializeField] private float[] speedModifierOnEasyLevels = { 0.5f, 0.6f, 0.7f, 0.8f, 0.9f, 0.1f };
+    [SerializeField] private float[] speedModifierOnEasyLevels = { 0.5f, 0.6f, 0.7f, 0.8f, 0.9f, 1.0f };
 
     [SerializeField] [Header("Levels")] private List<GameObject> levels;
     [SerializeField] private List<GameObject> easyLevels;

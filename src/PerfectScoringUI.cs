@@ -74,7 +74,7 @@ public class PerfectScoringUI : MonoBehaviour
         // word.
         if (perfectMult - 2 >= perfectWords.Count)
         {
-            perfectMult = Random.Range(0, perfectWords.Count - 1);
+            perfectMult = Random.Range(2, perfectWords.Count + 2);
         }
         floatingPerfect.SetPerfect(perfectWords[perfectMult - 2] + " x" + perfectMult, perfectFinishSpot);
     }

@@ -124,6 +124,7 @@ public class PlayZone : MonoBehaviour
 
     public void KillTargets()
     {
+        StartCoroutine(KillTargetsCoroutine());
     }
 
     private System.Collections.IEnumerator KillTargetsCoroutine()
