@@ -68,23 +68,15 @@ namespace UnityEngine
         public float widthMultiplier = 1f;
     }
 
+    // Blank placeholder art: a particle effect has nothing to draw.
     public class ParticleSystem : Component
     {
-        [SerializeField] private bool playing;
-
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
-
         public void Play()
         {
-            playing = true;
         }
 
         public void Stop()
         {
-            playing = false;
         }
     }
 }

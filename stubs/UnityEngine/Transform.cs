@@ -52,27 +52,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotationValue.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 forward
-        {
-            get { return QMath.Rotate(rotation, new Vector3(0f, 0f, 1f)); }
-        }
-
-        public Vector3 right
-        {
-            get { return QMath.Rotate(rotation, new Vector3(1f, 0f, 0f)); }
-        }
-
-        public Vector3 up
-        {
-            get { return QMath.Rotate(rotation, new Vector3(0f, 1f, 0f)); }
-        }
-
         // Assigning keeps the world position, rotation and scale.
         public Transform parent
         {
@@ -83,11 +62,6 @@ namespace UnityEngine
         public int childCount
         {
             get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
         }
 
         public IEnumerator GetEnumerator()
