@@ -312,16 +312,20 @@ public static partial class Scene
         return go;
     }
 
-    // A long wall beside the play lane: a trigger from BorderX outwards stops the boy (at about
-    // BorderX - 0.5), and a solid part one unit further out drops the balls that reach it.
+    // A short wall beside each zone's play position: a trigger from BorderX outwards stops the boy
+    // (at about BorderX - 0.5), and a solid part one unit further out drops the balls that reach it
+    // near him. Short, so the balls of a ship that arrived off to the side still reach the lane.
     private static void BuildBorder(string name, float side)
     {
-        GameObject go = Make(name, Root, new Vector3(side * (BorderX + 1f), BoyHeight, 50f));
-        go.tag = name;
-        Box(go, new Vector3(side * 0.5f, 0f, 0f), new Vector3(1f, 6f, 200f), false);
-        Box(go, new Vector3(-side * 0.5f, 0f, 0f), new Vector3(1f, 6f, 200f), true);
-        Border border = go.AddComponent<Border>();
-        Wire.Set(border, "isItRightBorder", side > 0f);
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject go = Make(name, Root, new Vector3(side * (BorderX + 1f), BoyHeight, ZoneSpacing * i));
+            go.tag = name;
+            Box(go, new Vector3(side * 0.5f, 0f, 0f), new Vector3(1f, 6f, 6f), false);
+            Box(go, new Vector3(-side * 0.5f, 0f, 0f), new Vector3(1f, 6f, 6f), true);
+            Border border = go.AddComponent<Border>();
+            Wire.Set(border, "isItRightBorder", side > 0f);
+        }
     }
 
     // ---- effects, balls, coins ----

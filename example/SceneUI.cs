@@ -196,6 +196,8 @@ public static partial class Scene
         MakeText("Title", unlocked, "NEW CHARACTER!");
         GameObject pickButton = MakeUI("PickButton", unlocked);
         MakeText("Label", pickButton, "PICK IT (VIDEO)");
+        // Hidden until the "js_new" ad reports ready.
+        pickButton.SetActive(false);
         MakeText("NoThanksButton", unlocked, "NO, THANKS");
         GameObject characterSpawnPoint = Make("CharacterSpawnPoint", camera, new Vector3(0f, 0f, 6f));
         UnlockedCharacterScreenUI unlockedUI = unlockedObject.AddComponent<UnlockedCharacterScreenUI>();

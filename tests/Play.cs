@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -58,6 +59,46 @@ public static class Play
             }
             Commands.Wait(Commands.FrameSeconds);
         }
+        return condition();
+    }
+
+    /// <summary>How many times the text has been printed since the start.</summary>
+    public static int Count(string text)
+    {
+        return Regex.Matches(Printed.ToString(), Regex.Escape(text)).Count;
+    }
+
+    /// <summary>
+    /// Swipes as a player spins the bat: presses, drags 160 px towards the middle of the lane and
+    /// holds for a second, lets go, and again; until the condition holds or the seconds of game
+    /// time run out.
+    /// </summary>
+    public static bool Swing(Func<bool> condition, float seconds)
+    {
+        int direction = 1;
+        for (int frame = 0; frame * Commands.FrameSeconds < seconds; frame++)
+        {
+            if (condition())
+            {
+                break;
+            }
+            int phase = frame % 60;
+            if (phase == 0)
+            {
+                direction = Data.Boy.transform.position.x > 0f ? -1 : 1;
+                Commands.Pointer(true, 540f, 500f);
+            }
+            else if (phase == 2)
+            {
+                Commands.Pointer(true, 540f + direction * 160f, 500f);
+            }
+            else if (phase == 59)
+            {
+                Commands.Pointer(false, 540f, 500f);
+            }
+            Commands.Wait(Commands.FrameSeconds);
+        }
+        Commands.Pointer(false, 540f, 500f);
         return condition();
     }
 }
