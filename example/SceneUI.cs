@@ -331,6 +331,7 @@ public static partial class Scene
         Wire.Set(ui, "needWin", new[] { needWinOne, needWinMany });
         Wire.Set(ui, "needWins", needWinMany);
         Wire.Set(ui, "newCharacterInXWins", new[] { inOneWin, inManyWins });
+        tab.AddComponent<BarArrivalAnimation>().bar = ui;
         return ui;
     }
 

@@ -211,6 +211,8 @@ public class RoundJobTests
         Assert.Contains("[NextCharacterTab]", screen);
         Assert.Contains("WINS TO UNLOCK A NEW CHARACTER", screen);
         Assert.Equal(data.Score, data.BestScore);
+        Commands.Wait(1f);
+        Assert.Contains("WinsLeft: 2", Screen);
         int score = data.Score;
 
         Commands.Call("GameInput.NextLevelButtonPressed", null);
