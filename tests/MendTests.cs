@@ -22,7 +22,7 @@ public class MendTests
         Target[] ships = level.CurrentPlayZone.Targets.ToArray();
         Vector3 at = data.Boy.transform.position;
 
-        while (level.CurrentZoneNeedBalls > 0)
+        for (int need = level.CurrentZoneNeedBalls; need > 0; need--)
         {
             Core.NotPerfectHit(at);
         }
