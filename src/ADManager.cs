@@ -39,10 +39,10 @@ public class ADManager : MonoBehaviour
         get
         {
             // Awake normally assigns _instance, so this branch runs only when Instance is read
-            // before any ADManager has woken.
+            // before any ADManager has woken; it finds the scene's one.
             if (_instance == null) 
             {
-                _instance = new ADManager();
+                _instance = FindObjectOfType<ADManager>();
             }
             return _instance;
         }

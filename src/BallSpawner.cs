@@ -215,6 +215,7 @@ public class BallSpawner : MonoBehaviour
 
     private IEnumerator SequentialShots()
     {
+        if (gameData.CurrentLevel.CurrentPlayZone.RandomTarget == null) yield break;
         Transform spawnPos = gameData.CurrentLevel.CurrentPlayZone.RandomTarget.RandomSpawnPoint.transform;
         // The sideways offset goes opposite to the boy's side of the cannon. For example, a boy to
         // the right gives -1.

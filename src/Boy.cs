@@ -266,15 +266,15 @@ public class Boy : MonoBehaviour
 
     public void DestroyClones()
     {
-        // With no clones there is nothing to destroy. Only the clone's own object is destroyed
-        // here, not its parent.
+        // With no clones there is nothing to destroy. Each clone goes with its parent, meshes and
+        // bat included.
         if (clones.Count <= 0)
         {
             return;
         }
         for (int i = 0; i < clones.Count; i++)
         {
-            Destroy(clones[i].gameObject);
+            Destroy(clones[i].transform.parent.gameObject);
         }
         clones.Clear();
     }
@@ -691,9 +691,8 @@ public class Boy : MonoBehaviour
         {
             t += Time.deltaTime;
 
-            // Lerping Euler angles can go the long way around, for example from 350 to 0 passes
-            // through 180.
-            _transform.rotation = Quaternion.Euler(Vector3.Lerp(startRotation, Vector3.zero, t / resetRotaionTimer));
+            // The blend runs between rotations, so from 350 to 0 it turns the short way.
+            _transform.rotation = Quaternion.Lerp(Quaternion.Euler(startRotation), Quaternion.identity, t / resetRotaionTimer);
 
             yield return 0;
         } while (t < resetRotaionTimer);
@@ -757,6 +756,7 @@ public class Boy : MonoBehaviour
     {
         if (superSpinIsOn)
         {
+            StopCoroutine(superSpinTimer);
             SuperSpinIsOver();
         }
         NextStageSuperClonesIsOver();

@@ -133,6 +133,11 @@ public class Bridge : MonoBehaviour
 
     public void RemoveBridge()
     {
+        if (tuneBridgeCoroutine != null)
+        {
+            StopCoroutine(tuneBridgeCoroutine);
+        }
+
         if (removingCoroutine != null)
         {
             StopCoroutine(removingCoroutine);
@@ -144,8 +149,8 @@ public class Bridge : MonoBehaviour
     IEnumerator RemovingCoroutine()
     {
         float t = 0f;
-        // The target is measured from the current position, while the slide starts from startPos.
-        Vector3 finalPos = _transform.position + removePosModifier;
+        // The slide runs from the resting spot, so a repeated request ends at the same place.
+        Vector3 finalPos = startPos + removePosModifier;
 
         do
         {

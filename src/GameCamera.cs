@@ -118,7 +118,6 @@ public class GameCamera : MonoBehaviour
             }
 
             lastShipPos = lastShip.position;
-            t += Time.deltaTime;
             yield return new WaitForFixedUpdate();
             t += Time.deltaTime;
         } while (Vector3.Distance(_transform.position, lastShipPos) > distanceToStop);
@@ -146,8 +145,11 @@ public class GameCamera : MonoBehaviour
         // with offsets from boyStartPos.
         zModifier = startPosition.z;
         yModifier = startPosition.y;
+        Vector3 appliedHitVector = Vector3.zero;
         while (true)
         {
+            // Last frame's shake comes off first, so it never builds up in the blend.
+            _transform.position -= appliedHitVector;
             // Each frame the camera keeps 92.5% of its own position and moves 7.5% toward the boy.
             // With a 10-unit gap it moves 0.75 units, so the follow eases in rather than snapping.
             float x = Mathf.Lerp(boyTranform.position.x, _transform.position.x, 0.925f);
@@ -156,6 +158,7 @@ public class GameCamera : MonoBehaviour
             float y = Mathf.Lerp(boyTranform.position.y, _transform.position.y - yModifier, 0.925f);
             float z = Mathf.Lerp(boyTranform.position.z, _transform.position.z - zModifier, 0.925f);
             _transform.position = new Vector3(x, y + yModifier, z + zModifier) + playerHitVector;
+            appliedHitVector = playerHitVector;
 
             yield return 0;
         }

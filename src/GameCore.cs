@@ -93,7 +93,7 @@ public class GameCore : MonoBehaviour
     void Awake()
     {
         Application.targetFrameRate = 60;
-        QualitySettings.vSyncCount = -1;
+        QualitySettings.vSyncCount = 0;
 
         gameData = FindObjectOfType<GameData>();
         gameCamera = FindObjectOfType<GameCamera>();

@@ -1127,12 +1127,12 @@ public class GameData : MonoBehaviour
     {
         get
         {
-            // While offline, or after the first check, this returns the stored value without
-            // touching it. The first online read fixes the cohort as "NoRunner" and saves it.
-            // After that, only UpdateCohort changes it.
+            // While offline this returns the saved value, and after the first check the stored
+            // one, without touching either. The first online read fixes the cohort as "NoRunner"
+            // and saves it. After that, only UpdateCohort changes it.
             if (Application.internetReachability == NetworkReachability.NotReachable || myCohortChecked)
             {
-                return myCohort;
+                return myCohortChecked ? myCohort : PlayerPrefs.GetString(myCohortKey, myCohort);
             }
 
             myCohort = "NoRunner";

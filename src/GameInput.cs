@@ -199,9 +199,9 @@ public class GameInput : MonoBehaviour
 				{	if (fingerCurrentPosition.x > fingerStartPosition.x)
 					{
 						gameData.Boy.MoveRight();
-						// The start point is reset to 1.5 thresholds behind the finger. With a
-						// threshold of 0.1, the next move needs 0.1 more travel to the right, or
-						// 0.25 back to the left.
+						// The start point is reset to 1.5 thresholds behind the finger, so a held
+						// finger keeps the boy turning this way. With a threshold of 0.1, a move
+						// to the left needs 0.25 back to the left in one frame.
 						fingerStartPosition = fingerCurrentPosition - Vector3.right * gameData.InpurMinFingerDistanceToMove * 1.5f;
 					}
 					else

@@ -71,12 +71,13 @@ public class PerfectScoringUI : MonoBehaviour
         GameObject perfect = Instantiate(perfectPrefab, perfectSpawnSpot.position, _rectTransform.rotation, perfectParent);
         var floatingPerfect = perfect.GetComponent<FloatingPerfect>();
         // perfectMult maps to perfectWords[perfectMult - 2], so a multiplier of 2 uses the first
-        // word.
-        if (perfectMult - 2 >= perfectWords.Count)
+        // word; past the list a random word shows with the real multiplier.
+        int wordIndex = perfectMult - 2;
+        if (wordIndex >= perfectWords.Count)
         {
-            perfectMult = Random.Range(2, perfectWords.Count + 2);
+            wordIndex = Random.Range(0, perfectWords.Count);
         }
-        floatingPerfect.SetPerfect(perfectWords[perfectMult - 2] + " x" + perfectMult, perfectFinishSpot);
+        floatingPerfect.SetPerfect(perfectWords[wordIndex] + " x" + perfectMult, perfectFinishSpot);
     }
 
     public void SpawnFloatingScore(string score, Vector3 spawnPointWorld)

@@ -73,6 +73,7 @@ public class MendTests
             Core.PerfectHit(data.Boy.transform.position);
             Assert.Equal(streak, data.Perfect);
             Assert.Matches(@"FloatingPerfect\(Clone\): \S", Commands.Screen());
+            Assert.Matches(@"^\S+ x" + streak + "\n", Play.Printed.ToString().Split("wordword").Last());
         }
     }
 

@@ -81,6 +81,23 @@ public class SystemJobTests
     }
 
     [Fact]
+    public void SuperSpinStopsTurningTheBoyWhenHeDies()
+    {
+        GameData data = Play.Returning(8);
+        Commands.Call("GameInput.PlayButtonPressed", null);
+        Commands.Wait(0.5f);
+        data.Boy.SuperSpinPowerUp();
+        Commands.Wait(1f);
+
+        UnityEngine.Object.FindObjectOfType<GameCore>().GameOver();
+        Assert.Equal(1, Play.Count("sound: powerUpOver"));
+        Quaternion fallen = data.Boy.transform.rotation;
+        Commands.Wait(0.5f);
+
+        Assert.Equal(fallen, data.Boy.transform.rotation);
+    }
+
+    [Fact]
     public void BoyPicksUpCoinsOnTheBridge()
     {
         GameData data = Play.Returning(1);
