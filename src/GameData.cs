@@ -219,23 +219,28 @@ public class GameData : MonoBehaviour
 
             if (DEBUG_freezeEnvIndex)
             {
-                currentIndex = DEBUG_envIndex;
-                return levels[currentIndex];
+                return levels[DEBUG_envIndex];
             }
 
             if (this.Level < 40)
             {
                 currentIndex = 2;
-                // Empty-bodied loop: it raises currentIndex by one while Level - 4 > (currentIndex
-                // - 1) * 5, so each environment lasts five levels. Example: Level 10 gives i = 6
-                // and stops at currentIndex 3, so levels[2].
-                for (int i = this.Level - 4; i > (currentIndex - 1) * 5; currentIndex++) ;
+                // Raises currentIndex by one while Level - 4 > (currentIndex - 1) * 5, so each
+                // environment lasts five levels. Example: Level 10 stops at currentIndex 3, so
+                // levels[2].
+                while (this.Level - 4 > (currentIndex - 1) * 5)
+                {
+                    currentIndex++;
+                }
             }
             else
             {
                 // From level 40 on, environments change every three levels. Example: Level 46
-                // gives i = 7 and stops at currentIndex 3.
-                for (int i = this.Level - 39; i > currentIndex * 3; currentIndex++) ;
+                // stops at currentIndex 3.
+                while (this.Level - 39 > currentIndex * 3)
+                {
+                    currentIndex++;
+                }
             }
 
             // Wraps the one-based index back into range so the list repeats from the start once
@@ -267,7 +272,10 @@ public class GameData : MonoBehaviour
 
             // Wraps the one-based level into 1..easyLevels.Count. Example: 7 easy levels and Level
             // 9 gives index 2, so easyLevels[1]. A level of 0 or less gives a negative index here.
-            for (; currentIndex > easyLevels.Count; currentIndex -= easyLevels.Count) ;
+            while (currentIndex > easyLevels.Count)
+            {
+                currentIndex -= easyLevels.Count;
+            }
 
             return easyLevels[currentIndex - 1];
         }
@@ -343,9 +351,9 @@ public class GameData : MonoBehaviour
                 // If a cap level equals the level below it, the division is by zero.
                 modifier = this.Level >= rateCap1Level
                     ? (this.Level >= rateCap2Level ? rateCap2 : Mathf.Lerp(rateCap1, rateCap2,
-                        (float)(((double)this.Level - (double)rateCap1Level) / ((double)rateCap2Level - (double)rateCap1Level))))
+                        (float)(((double)this.Level - rateCap1Level) / ((double)rateCap2Level - rateCap1Level))))
                     : Mathf.Lerp(modifier, rateCap1,
-                        (float)(((double)this.Level - (double)easyLevelCap) / ((double)rateCap1Level - (double)easyLevelCap)));
+                        (float)(((double)this.Level - easyLevelCap) / ((double)rateCap1Level - easyLevelCap)));
             }
 
             return modifier;
@@ -389,7 +397,7 @@ public class GameData : MonoBehaviour
                 // Example: Level 10 gives t = 0.5, so 1.25.
                 modifier = this.Level >= speedCapLevel
                     ? speedCap
-                    : Mathf.Lerp(modifier, speedCap, (float)(((double)this.Level - (double)easyLevelCap) / ((double)speedCapLevel - (double)easyLevelCap)));
+                    : Mathf.Lerp(modifier, speedCap, (float)(((double)this.Level - easyLevelCap) / ((double)speedCapLevel - easyLevelCap)));
             }
 
             return modifier;
@@ -1183,26 +1191,25 @@ public class GameData : MonoBehaviour
 
     private void LoadUserData()
     {
-        // This local variable hides the field. The property setters below copy each loaded value
-        // into the field and save it.
-        UserData userData = talritix.GetUserData<UserData>(UserData.USER_DATA_KEY);
+        // The property setters below copy each loaded value into the field and save it.
+        UserData savedData = talritix.GetUserData<UserData>(UserData.USER_DATA_KEY);
 
-        if (userData != null)
+        if (savedData != null)
         {
-            this.Level = userData.level;
-            Session = userData.session;
-            BestScore = userData.bestScore;
+            this.Level = savedData.level;
+            Session = savedData.session;
+            BestScore = savedData.bestScore;
 
 
-            int version = userData.dataVersion;
+            int version = savedData.dataVersion;
             // Older saves lack the newer keys. The method returns early so those settings keep the
             // defaults in UserData.
-            if (version == 0 || version < 1)
+            if (version < 1)
             {
                 return;
             }
 
-            Sound = userData.sound;
+            Sound = savedData.sound;
 
 
             if (version < 2)
@@ -1210,7 +1217,7 @@ public class GameData : MonoBehaviour
                 return;
             }
 
-            Vibration = userData.vibration;
+            Vibration = savedData.vibration;
 
 
             if (version < 3)
@@ -1218,7 +1225,7 @@ public class GameData : MonoBehaviour
                 return;
             }
 
-            OnBoardingPassed = userData.onBoardingPassed;
+            OnBoardingPassed = savedData.onBoardingPassed;
         }
         else
         {

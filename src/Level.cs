@@ -91,7 +91,7 @@ public class Level : MonoBehaviour
       for (int i = 0; i < zoneNeedBallsToHit.Length; i++){
         // Easy levels keep the serialized quotas. Otherwise, a quota of 3 with a modifier of 1.5
         // becomes (int)4.95 = 4.
-        zoneNeedBallsToHit [i] = (int)((float)zoneNeedBallsToHit [i] * gameData.RateModifierCalculated * 1.1f);
+        zoneNeedBallsToHit [i] = (int)(zoneNeedBallsToHit [i] * gameData.RateModifierCalculated * 1.1f);
       }
     }
 
