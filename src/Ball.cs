@@ -300,7 +300,7 @@ public class Ball : MonoBehaviour
         _rigidbody.useGravity = true;
         // Multiplying by 1000 and then clamping to 30 turns any nonzero velocity into the same
         // direction at speed 30. A zero velocity stays zero.
-        _rigidbody.velocity = Vector3.ClampMagnitude(_rigidbody.velocity * 1000f, 30f); ;
+        _rigidbody.velocity = Vector3.ClampMagnitude(_rigidbody.velocity * 1000f, 30f);
     }
     public void BounceStrongTargetMode()
     {
@@ -310,10 +310,9 @@ public class Ball : MonoBehaviour
         StopAllCoroutines();
         // Rotation and position freeze constraints are cleared so the deflected ball can move
         // freely along any axis.
-        _rigidbody.constraints = _rigidbody.constraints = RigidbodyConstraints.None;
+        _rigidbody.constraints = RigidbodyConstraints.None;
         wasHitted = true;
         BounceStrongTargetModeAfterDelay();
-        return;
     }
     public void BounceStrongTargetModeAfterDelay() 
     {
@@ -339,10 +338,10 @@ public class Ball : MonoBehaviour
         }
         HitVfx();
         wasHitted = true;
-        // The new direction is built per component: x is the sign of the old x direction capped at
-        // 0.4, y is clamped to 0.1–0.2 and z to 0.75–1.0. The vector is then scaled up and clamped
+        // The new direction is built per component: x is the old normalized x direction capped at
+        // ±0.4, y is clamped to 0.1–0.2 and z to 0.75–1.0. The vector is then scaled up and clamped
         // to length 60, and the result is multiplied by velocityMod. For example, with velocity
-        // (-3, 0, 5) the direction is (-0.4, 0.1, 0.75), giving about 60 units per second, or 96
+        // (-3, 0, 5) the direction is (-0.4, 0.1, 1.0), giving about 60 units per second, or 96
         // for the last ball.
         _rigidbody.velocity = Vector3.ClampMagnitude(new Vector3(Vector3.ClampMagnitude((Vector3.right * _rigidbody.velocity.normalized.x), 0.4f).x, Mathf.Clamp(_rigidbody.velocity.y, 0.1f, 0.2f), Mathf.Clamp(_rigidbody.velocity.z, 0.75f, 1.0f)) * 1000f, 60f) * velocityMod;
 
@@ -410,7 +409,7 @@ public class Ball : MonoBehaviour
                 var ballNextPos = this._transform.position + _rigidbody.velocity;
                 if (Mathf.Abs(gameData.CurrentLevel.CurrentPlayZone.Targets[i].transform.position.x - ballNextPos.x) < Mathf.Abs(foundTarget.transform.position.x - ballNextPos.x)) 
                 {
-                    foundTarget = (gameData.CurrentLevel.CurrentPlayZone.Targets[i]);
+                    foundTarget = gameData.CurrentLevel.CurrentPlayZone.Targets[i];
                 }
             }
             myTarget = foundTarget;
@@ -441,7 +440,7 @@ public class Ball : MonoBehaviour
         }
         if (myTarget != null)
         {
-            StartCoroutine((MagnetToTarget(myTarget.RandomSpawnPoint)));
+            StartCoroutine(MagnetToTarget(myTarget.RandomSpawnPoint));
         }
     }
     /// <summary>
@@ -520,7 +519,7 @@ public class Ball : MonoBehaviour
         {
             myTarget.SetAsAGoalForBomb();
         }
-        StartCoroutine((MagnetToTarget(myTarget.RandomSpawnPoint)));
+        StartCoroutine(MagnetToTarget(myTarget.RandomSpawnPoint));
     }
     private Target CalculateRightTarget()
     {
@@ -806,8 +805,8 @@ public class Ball : MonoBehaviour
 
             // The target height eases toward the player's y plus 2, but the check below caps it at
             // the player's y, so it never rises above the player.
-            var yy = Mathf.Lerp(gameData.Boy.transform.position.y + 2, startY, distance / startDistance);
-            _transform.position = new Vector3(_transform.position.x, yy, _transform.position.z);
+            var targetY = Mathf.Lerp(gameData.Boy.transform.position.y + 2, startY, distance / startDistance);
+            _transform.position = new Vector3(_transform.position.x, targetY, _transform.position.z);
             if (_transform.position.y > gameData.Boy.transform.position.y)
             {
                 _transform.position = new Vector3(_transform.position.x, gameData.Boy.transform.position.y, _transform.position.z);
