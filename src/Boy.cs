@@ -774,9 +774,9 @@ public class Boy : MonoBehaviour
         {
             Destroy(joint);
         }
-        foreach (var colliders in bitColliders)
+        foreach (var bitCollider in bitColliders)
         {
-            colliders.enabled = false;
+            bitCollider.enabled = false;
         }
         bitDeathCollider.enabled = true;
         Destroy(GetComponentInChildren<CharacterJoint>());

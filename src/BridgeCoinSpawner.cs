@@ -87,27 +87,27 @@ public class BridgeCoinSpawner : MonoBehaviour
 
         // The start lane is drawn from 0 to N-1. After the first increment it is always wrapped
         // into the range 1..N.
-        int rand = Random.Range(0, gameData.CoinSpawnNewPatternXPosSectionsAmount);
+        int lane = Random.Range(0, gameData.CoinSpawnNewPatternXPosSectionsAmount);
 
 
         int counter = 0;
         for (int i = 0; i < gameData.CoinSpawnNewPatternSectionsAmount; i++)
         {
-            rand += sign;
+            lane += sign;
             // The lane wraps around. With N = 3, lane 3 plus 1 becomes 1, and lane 1 minus 1
             // becomes 3.
-            if (rand > gameData.CoinSpawnNewPatternXPosSectionsAmount)
+            if (lane > gameData.CoinSpawnNewPatternXPosSectionsAmount)
             {
-                rand -= gameData.CoinSpawnNewPatternXPosSectionsAmount;
+                lane -= gameData.CoinSpawnNewPatternXPosSectionsAmount;
             }
-            else if (rand <= 0)
+            else if (lane <= 0)
             {
-                rand += gameData.CoinSpawnNewPatternXPosSectionsAmount;
+                lane += gameData.CoinSpawnNewPatternXPosSectionsAmount;
             }
 
             // The lane centre is -W + W/N + (W/N) * lane. With W = 6 and N = 3, lanes 1, 2 and 3
             // map to -2, 0 and 2.
-            xSpawnPos = new Vector3(-newPatternBridgeWidth + newPatternBridgeWidth / (gameData.CoinSpawnNewPatternXPosSectionsAmount) + ((newPatternBridgeWidth / gameData.CoinSpawnNewPatternXPosSectionsAmount) * rand), 0, 0);
+            xSpawnPos = new Vector3(-newPatternBridgeWidth + newPatternBridgeWidth / (gameData.CoinSpawnNewPatternXPosSectionsAmount) + ((newPatternBridgeWidth / gameData.CoinSpawnNewPatternXPosSectionsAmount) * lane), 0, 0);
             for (int j = 0; j < gameData.CoinSpawnNewPatternSectionCoinsAmount; j++)
             {
                 // counter keeps increasing across all runs. Z progress is counter /

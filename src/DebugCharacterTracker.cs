@@ -53,9 +53,9 @@ public class DebugCharacterTracker : MonoBehaviour
     /// sizeDelta, then shifted by the pivot; with a 1000x2000 canvas and a centre pivot, viewport
     /// (0.5, 0.5) gives (0, 0).
     /// </summary>
-    Vector3 WorldToCanvasPosition(Vector3 spawnPositionWorld)
+    Vector3 WorldToCanvasPosition(Vector3 worldPosition)
     {
-        Vector3 ViewportPosition = _camera.WorldToViewportPoint(spawnPositionWorld);
+        Vector3 ViewportPosition = _camera.WorldToViewportPoint(worldPosition);
         Vector2 WorldObject_ScreenPosition = new Vector2(
                         ((ViewportPosition.x * _rectTransform.sizeDelta.x)),
                         ((ViewportPosition.y * _rectTransform.sizeDelta.y)));

@@ -247,7 +247,7 @@ public class PowerUpsManager : MonoBehaviour
     {
         get
         {
-            bool isModified = false;
+            bool shouldSpawn = false;
 
             // Below the start level it is always false, even with spawnChance 1.
             if (gameData.Level >= superBitPowerUpStartSpawnLevel)
@@ -257,24 +257,24 @@ public class PowerUpsManager : MonoBehaviour
                     if (superBitPowerUpFirstSpawn)
                     {
                         superBitPowerUpFirstSpawn = false;
-                        isModified = true;
+                        shouldSpawn = true;
                     }
                     else
                     {
                         if (Random.value <= spawnChance)
                         {
-                            isModified = true;
+                            shouldSpawn = true;
                         }
                     }
 
                 }
                 else if (Random.value <= spawnChance)
                 {
-                    isModified = true;
+                    shouldSpawn = true;
                 }
             }
 
-            return isModified;
+            return shouldSpawn;
         }
     }
 
@@ -286,7 +286,7 @@ public class PowerUpsManager : MonoBehaviour
     {
         get
         {
-            bool isModified = false;
+            bool shouldSpawn = false;
 
             if (gameData.Level >= superSpinPowerUpStartSpawnLevel)
             {
@@ -295,23 +295,23 @@ public class PowerUpsManager : MonoBehaviour
                     if (superSpinPowerUpFirstSpawn)
                     {
                         superSpinPowerUpFirstSpawn = false;
-                        isModified = true;
+                        shouldSpawn = true;
                     }
                     else
                     {
                         if (Random.value <= spawnChance)
                         {
-                            isModified = true;
+                            shouldSpawn = true;
                         }
                     }
                 }
                 else if (Random.value <= spawnChance)
                 {
-                    isModified = true;
+                    shouldSpawn = true;
                 }
             }
 
-            return isModified;
+            return shouldSpawn;
         }
     }
 
@@ -323,7 +323,7 @@ public class PowerUpsManager : MonoBehaviour
     {
         get
         {
-            bool isModified = false;
+            bool shouldSpawn = false;
 
             if (gameData.Level >= clonesPowerUpStartSpawnLevel)
             {
@@ -332,23 +332,23 @@ public class PowerUpsManager : MonoBehaviour
                     if (clonesPowerUpFirstSpawn)
                     {
                         clonesPowerUpFirstSpawn = false;
-                        isModified = true;
+                        shouldSpawn = true;
                     }
                     else
                     {
                         if (Random.value <= spawnChance)
                         {
-                            isModified = true;
+                            shouldSpawn = true;
                         }
                     }
                 }
                 else if (Random.value <= spawnChance)
                 {
-                    isModified = true;
+                    shouldSpawn = true;
                 }
             }
 
-            return isModified;
+            return shouldSpawn;
         }
     }
 }

@@ -258,17 +258,17 @@ public class Target : MonoBehaviour
 
         _transform = this.GetComponent<Transform>();
         float t = 0;
-        Vector3 a = _transform.position;
-        Vector3 b = gameData.Boy.transform.position;
+        Vector3 shipPos = _transform.position;
+        Vector3 boyPos = gameData.Boy.transform.position;
         // The end point is shifted by the boy's x. A ship at x 2 with the boy at x 3 ends at x 5.
-        Vector3 startPos = a + b.x * Vector3.right;
+        Vector3 arrivalPos = shipPos + boyPos.x * Vector3.right;
         // Starts 100 pushVectors back along the push direction, then slides in over ArrivalTimer.
-        Vector3 newPos = _transform.position - pushVector * 100;
+        Vector3 entryPos = _transform.position - pushVector * 100;
 
         do
         {
             t += Time.deltaTime;
-            _transform.position = Vector3.Lerp(newPos, startPos, t/ gameData.ArrivalTimer);
+            _transform.position = Vector3.Lerp(entryPos, arrivalPos, t/ gameData.ArrivalTimer);
             yield return 0;
         } while (t < gameData.ArrivalTimer);
 
