@@ -230,7 +230,7 @@ public class BallSpawner : MonoBehaviour
         // The burst size is read once, so every shot in one burst uses the same amount.
         int calculatedCount = gameData.SequentialShotRandomAmount;
 
-        while (!(spawnPos == null))
+        while (spawnPos != null)
         {
             t += Time.deltaTime;
 

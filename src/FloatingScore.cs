@@ -35,8 +35,7 @@ public class FloatingScore : MonoBehaviour
     IEnumerator FloatingScoreAnimation()
     {
         // moveSpeed scales with the screen height, for example 0.01 * 1920 = 19.2.
-        float step2 = Camera.main.pixelHeight;
-        float moveSpeed = moveSpeedMult * step2;
+        float moveSpeed = moveSpeedMult * Camera.main.pixelHeight;
 
         // The fade and rise take moveUpTimer - fadePause. With 0.8 and 0.4 that is 0.4 s; if
         // fadePause >= moveUpTimer, t / fadeTimer is not finite.
